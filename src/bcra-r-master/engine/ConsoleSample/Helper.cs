@@ -73,7 +73,7 @@ namespace VELNOMEX.EVDEZA.BCRA.ConsoleSample
                 race); // 7 unknown
 
             riskIndex = 2;
-            averageRisk = rc.CalculateAeverageRisk(
+            averageRisk = rc.CalculateAverageRisk(
             currentAge,
                 projectionAge,
                 currentAgeIndicator,

@@ -43,7 +43,7 @@ namespace VELNOMEX.EVDEZA.BCRA.Engine
         /// <summary>
         /// The same probability for an average woman of the same age and race
         /// </summary>
-        public double CalculateAeverageRisk(int currentAge, int projectionAge, int currentAgeIndicator, int numberOfBiopsy, int menarcheAge, int firstLiveBirthAge, int firstDegRelatives, int everHadBiopsy, int hyperPlasia, double rhyperP, int race)
+        public double CalculateAverageRisk(int currentAge, int projectionAge, int currentAgeIndicator, int numberOfBiopsy, int menarcheAge, int firstLiveBirthAge, int firstDegRelatives, int everHadBiopsy, int hyperPlasia, double rhyperP, int race)
             => Risk(true, currentAge, projectionAge, race, 1, 1);
 
         /// <summary>

@@ -38,8 +38,8 @@ namespace VELNOMEX.EVDEZA.BCRA.Tests
         {
             RiskCalculator rc = new RiskCalculator();
             Assert.Equal(
-                rc.CalculateAeverageRisk(40, 60, 0, 0, 0, 0, 0, 0, 99, 1.0, 0),
-                rc.CalculateAeverageRisk(40, 60, 0, 2, 2, 3, 2, 1, 1, 1.82, 0));
+                rc.CalculateAverageRisk(40, 60, 0, 0, 0, 0, 0, 0, 99, 1.0, 0),
+                rc.CalculateAverageRisk(40, 60, 0, 2, 2, 3, 2, 1, 1, 1.82, 0));
         }
     }
 }

@@ -6,7 +6,7 @@ namespace VELNOMEX.EVDEZA.BCRA.ConsoleSample
     internal static class Helper
     {
         /// <summary>
-        /// A helper method to check if relatives are non black or black and compute the Risk Index 1 or /// 2
+        /// A helper method to check if relatives are non black or black and compute the Risk Index 1 or 2
         /// </summary>
         /// <param name="riskIndex">Risk Index either 1 or 2</param>
         /// <param name="currentAge">Current Age</param>
